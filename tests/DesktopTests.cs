@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Threading;
+using System.Windows.Forms;
 using Layered;
 using Xunit;
 
@@ -15,6 +17,17 @@ namespace Layered.Tests
             Assert.InRange(cpu.TimesCPU(), 0f, 100f);
             Thread.Sleep(1000);
             Assert.InRange(cpu.intTimesCPU(), 0, 100);
+        }
+
+        [Fact]
+        public void SetLayeredWindowSizesTheFormToTheCanvas()
+        {
+            var canvas = new BitmapClass(320, 240);
+            using (var form = new Form { FormBorderStyle = FormBorderStyle.None })
+            {
+                new LayeredWindow(form).SetLayeredWindow(canvas.bitmap);
+                Assert.Equal(new Size(320, 240), form.Size);
+            }
         }
     }
 }
