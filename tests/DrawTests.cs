@@ -100,20 +100,35 @@ namespace Layered.Tests
             Assert.NotEqual(0, canvas.bitmap.GetPixel(220, 40).A);
         }
 
+        // 12時から時計回りの角度: 時針, 分針, 秒針
+        static double[] Hands(DateTime t)
+        {
+            double m = t.Minute + t.Second / 60.0;
+            return new[] { (t.Hour % 12 + m / 60) * 30, m * 6, t.Second * 6.0 };
+        }
+
         [Fact]
-        public void AnalogClockDrawsTheRingAndTheHourHand()
+        public void AnalogClockDrawsTheRingAndTheHandsForNow()
         {
             var canvas = new BitmapClass();
-            DateTime now = DateTime.Now;
+            DateTime before = DateTime.Now;
             new BitmapDraw(canvas.bitmap).AnalogClock();
+            DateTime after = DateTime.Now;
 
             Assert.NotEqual(0, canvas.bitmap.GetPixel(300, 200).A);
             Assert.NotEqual(0, canvas.bitmap.GetPixel(200, 100).A);
             Assert.Equal(0, canvas.bitmap.GetPixel(350, 200).A);
-            double hour = Math.PI * (now.Hour + now.Minute / 60.0) / 6;
-            int x = (int)Math.Round(200 + 30 * Math.Sin(hour));
-            int y = (int)Math.Round(200 - 30 * Math.Cos(hour));
-            Assert.NotEqual(0, canvas.bitmap.GetPixel(x, y).A);
+            var hands = new System.Collections.Generic.List<double>(Hands(before));
+            hands.AddRange(Hands(after));
+            for (int degree = 0; degree < 360; degree++)
+            {
+                double angle = degree * Math.PI / 180;
+                Color pixel = canvas.bitmap.GetPixel((int)Math.Round(200 + 40 * Math.Sin(angle)), (int)Math.Round(200 - 40 * Math.Cos(angle)));
+                bool nearHand = hands.Exists(hand => Math.Abs((degree - hand + 540) % 360 - 180) < 15);
+                bool onHand = hands.Exists(hand => Math.Abs((degree - hand + 540) % 360 - 180) < 1);
+                if (pixel.A != 0) Assert.True(nearHand, "drawn at " + degree);
+                if (onHand) Assert.NotEqual(0, pixel.A);
+            }
         }
     }
 }
