@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Layered;
 using Xunit;
 
@@ -124,10 +125,9 @@ namespace Layered.Tests
             {
                 double angle = degree * Math.PI / 180;
                 Color pixel = canvas.bitmap.GetPixel((int)Math.Round(200 + 40 * Math.Sin(angle)), (int)Math.Round(200 - 40 * Math.Cos(angle)));
-                bool nearHand = hands.Exists(hand => Math.Abs((degree - hand + 540) % 360 - 180) < 15);
-                bool onHand = hands.Exists(hand => Math.Abs((degree - hand + 540) % 360 - 180) < 1);
-                if (pixel.A != 0) Assert.True(nearHand, "drawn at " + degree);
-                if (onHand) Assert.NotEqual(0, pixel.A);
+                double gap = hands.Min(hand => Math.Abs((degree - hand + 540) % 360 - 180));
+                if (pixel.A != 0) Assert.True(gap < 15, "drawn at " + degree);
+                if (gap < 1) Assert.NotEqual(0, pixel.A);
             }
         }
     }
