@@ -40,6 +40,55 @@ namespace Layered
         public object ClassObject;
         public string iniFileName;
 
+        // 読込みでは ClassObject の型と、そのフィールドの型だけを解決する
+        sealed class ObjectBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            readonly System.Collections.Generic.List<Type> allowedTypes = new System.Collections.Generic.List<Type>();
+
+            public ObjectBinder(Type type)
+            {
+                Allow(type);
+            }
+
+            void Allow(Type type)
+            {
+                if (type == null || allowedTypes.Contains(type))
+                {
+                    return;
+                }
+                allowedTypes.Add(type);
+                if (!type.IsSerializable)
+                {
+                    return;
+                }
+                Allow(type.GetElementType());
+                Allow(type.BaseType);
+                foreach (Type argument in type.GetGenericArguments())
+                {
+                    Allow(argument);
+                }
+                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                {
+                    if (!field.IsNotSerialized)
+                    {
+                        Allow(field.FieldType);
+                    }
+                }
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type allowed in allowedTypes)
+                {
+                    if (allowed.FullName == typeName)
+                    {
+                        return allowed;
+                    }
+                }
+                throw new System.Runtime.Serialization.SerializationException("Unexpected type: " + typeName);
+            }
+        }
+
         public iniObjectFile()
         {
             this.iniFileName = "setting.ini";
@@ -64,15 +113,16 @@ namespace Layered
         }
         public object Load()
         {
-            ClassObject = LoadFromBinaryFile(iniFileName);
+            ClassObject = LoadFromBinaryFile(iniFileName, ClassObject == null ? null : ClassObject.GetType());
             return ClassObject;
         }
 
         //バイナリファイルから読込む
-        public static object LoadFromBinaryFile(string path)
+        public static object LoadFromBinaryFile(string path, Type type)
         {
             var fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bs.Binder = new ObjectBinder(type);
             var obj = bs.Deserialize(fs);
 
             fs.Close();

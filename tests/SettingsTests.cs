@@ -78,7 +78,8 @@ namespace Layered.Tests
             file.Save();
             Assert.True(file.IsThereFile());
 
-            Assert.Equal(new Version(1, 2, 3), new iniObjectFile(file.iniFileName).Load());
+            Assert.Equal(new Version(1, 2, 3), new iniObjectFile(file.iniFileName) { ClassObject = new Version() }.Load());
+            Assert.Throws<SerializationException>(() => new iniObjectFile(file.iniFileName) { ClassObject = "" }.Load());
         }
     }
 }
