@@ -52,11 +52,11 @@ namespace Layered
                 var lockRect = new Rectangle(0, 0, src_Bitmap.Width, src_Bitmap.Height);
                 var lockData = src_Bitmap.LockBits(lockRect, ImageLockMode.ReadOnly, src_Bitmap.PixelFormat);
                 var canvas = new Bitmap(lockData.Width, lockData.Height, lockData.Stride, PixelFormat.Format32bppArgb, lockData.Scan0);
-                src_Bitmap.UnlockBits(lockData);
 
                 ScreenDC = GetDC(IntPtr.Zero);
                 MemoryDC = CreateCompatibleDC(ScreenDC);
                 MemoryBmp = canvas.GetHbitmap(Color.FromArgb(0));
+                src_Bitmap.UnlockBits(lockData);
                 OldBmp = SelectObject(MemoryDC, MemoryBmp);
                 
                 var blend = new BLENDFUNCTION();
