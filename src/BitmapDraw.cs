@@ -177,6 +177,7 @@ namespace Layered
             path3.Dispose();
             path2.Dispose();
             path1.Dispose();
+            path.Dispose();
 
             objPen.Dispose();
             objPen2.Dispose();

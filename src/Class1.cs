@@ -21,6 +21,7 @@ namespace Layered
         }
 
         public void RedyCPU() {
+            pfcounter.Dispose();
             pfcounter = new PerformanceCounter("Processor", "% Processor Time", "_Total");//CPU使用率取得用
         }
 
@@ -120,13 +121,14 @@ namespace Layered
         //バイナリファイルから読込む
         public static object LoadFromBinaryFile(string path, Type type)
         {
-            var fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            bs.Binder = new ObjectBinder(type);
-            var obj = bs.Deserialize(fs);
+            using (var fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            {
+                var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bs.Binder = new ObjectBinder(type);
+                var obj = bs.Deserialize(fs);
 
-            fs.Close();
-            return obj;
+                return obj;
+            }
         }
         //保存する
         public static void SaveToBinaryFile(object obj, string path)
@@ -225,13 +227,14 @@ namespace Layered
         //バイナリファイルから読込む
         public static object LoadFromBinaryFile(string path)
         {
-            var fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            bs.Binder = new SettingBinder();
-            var obj = bs.Deserialize(fs);
-            
-            fs.Close();
-            return obj;
+            using (var fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            {
+                var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bs.Binder = new SettingBinder();
+                var obj = bs.Deserialize(fs);
+
+                return obj;
+            }
         }
         //保存する
         public static void SaveToBinaryFile(object obj, string path)
