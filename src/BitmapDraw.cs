@@ -128,8 +128,8 @@ namespace Layered
             path.AddArc(rect2, 0, 360);
             
 
-            double xxx = 200; //円の中心x座標
-            double yyy = 200; //円の中心y座標
+            double centerX = 200; //円の中心x座標
+            double centerY = 200; //円の中心y座標
 
             double h, m, s;
             double hx, hy, mx, my;
@@ -143,24 +143,24 @@ namespace Layered
 
             // 　秒　　
             //　今の秒から　時計座標を計算して　座標を取得、シンプルすぎて　コメントし難い
-            double s2, s3;
+            double sx, sy;
             double Smeter = 82;
 
-            s2 = xxx + Smeter * Math.Sin((Math.PI * (30 - s)) / 30);
-            s3 = yyy + Smeter * Math.Cos((Math.PI * (30 - s)) / 30);
+            sx = centerX + Smeter * Math.Sin((Math.PI * (30 - s)) / 30);
+            sy = centerY + Smeter * Math.Cos((Math.PI * (30 - s)) / 30);
 
             // 分
             double Mmeter = 68;
-            mx = xxx + Mmeter * Math.Sin((Math.PI * (30 - m)) / 30);
-            my = yyy + Mmeter * Math.Cos((Math.PI * (30 - m)) / 30);
+            mx = centerX + Mmeter * Math.Sin((Math.PI * (30 - m)) / 30);
+            my = centerY + Mmeter * Math.Cos((Math.PI * (30 - m)) / 30);
 
             // 時
             double Hmeter = 48;
-            hx = xxx + Hmeter * Math.Sin((Math.PI * (6 - h)) / 6);
-            hy = yyy + Hmeter * Math.Cos((Math.PI * (6 - h)) / 6);
-            path1.AddLine((float)xxx, (float)yyy, (int)mx, (int)my);
-            path2.AddLine((float)xxx, (float)yyy, (int)s2, (int)s3);
-            path3.AddLine((float)xxx, (float)yyy, (int)hx, (int)hy);
+            hx = centerX + Hmeter * Math.Sin((Math.PI * (6 - h)) / 6);
+            hy = centerY + Hmeter * Math.Cos((Math.PI * (6 - h)) / 6);
+            path1.AddLine((float)centerX, (float)centerY, (int)mx, (int)my);
+            path2.AddLine((float)centerX, (float)centerY, (int)sx, (int)sy);
+            path3.AddLine((float)centerX, (float)centerY, (int)hx, (int)hy);
 
             //　秒　分　時　それぞれ太い線と白い線　２つを重ねて描画してる。
             Graphics.DrawPath(objPen, path1);
