@@ -125,9 +125,7 @@ namespace Layered
             {
                 var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                 bs.Binder = new ObjectBinder(type);
-                var obj = bs.Deserialize(fs);
-
-                return obj;
+                return bs.Deserialize(fs);
             }
         }
         //保存する
@@ -231,9 +229,7 @@ namespace Layered
             {
                 var bs = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                 bs.Binder = new SettingBinder();
-                var obj = bs.Deserialize(fs);
-
-                return obj;
+                return bs.Deserialize(fs);
             }
         }
         //保存する
